@@ -1,0 +1,109 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+[Serializable]
+public class Statistics : MonoBehaviour
+{
+	public long mostMoneyAtOnce;
+	public float incomePerSecond;
+	public float longesTimeOffline;
+	public float powerIncome;
+	public MainScript mainScript;
+	public virtual void AssignVariables()
+	{
+		mainScript = (MainScript) Camera.main.GetComponent(typeof(MainScript));
+		// Stored as a string because PlayerPrefs has no long type; a float would lose precision on
+		// large sums.
+		if (PlayerPrefs.HasKey("MostMoneyAtOnce")) { mostMoneyAtOnce = Convert.ToInt64(PlayerPrefs.GetString("MostMoneyAtOnce")); }
+		if (PlayerPrefs.HasKey("IncomePerSec")) { incomePerSecond = PlayerPrefs.GetFloat("IncomePerSec"); }
+		if (PlayerPrefs.HasKey("LongestTimeOffline")) { longesTimeOffline = PlayerPrefs.GetFloat("LongestTimeOffline"); }
+	}
+	/// <summary>
+	/// Keeps the running peak, so a lower value never overwrites it.
+	/// </summary>
+	public virtual void SetMostMoney(long newMoney){ if (newMoney > mostMoneyAtOnce) mostMoneyAtOnce = newMoney; }
+	/// <summary>
+	/// Sums income divided by completionTime over every factory button; a job paying 50 every 2
+	/// seconds adds 25. A completionTime of zero gives infinity.
+	/// </summary>
+	public virtual void SetIncomePerSecond()
+	{
+		float incomePerSec = 0;
+		GameObject y;
+		foreach(GameObject _y in mainScript.buttons) {
+			y = _y;
+			incomePerSec += ((JobScript)y.GetComponent(typeof(JobScript))).income / ((JobScript)y.GetComponent(typeof(JobScript))).completionTime;
+		}
+		incomePerSecond = incomePerSec;
+	}
+	/// <summary>
+	/// Same sum as income, using powerCost; this value is not written by Save, so it is recomputed
+	/// each session.
+	/// </summary>
+	public virtual void SetPowerIncome()
+	{
+		float powerincom = 0;
+		GameObject y;
+		foreach(GameObject _y in mainScript.buttons) {
+			y = _y;
+			powerincom += ((JobScript)y.GetComponent(typeof(JobScript))).powerCost / ((JobScript)y.GetComponent(typeof(JobScript))).completionTime;
+		}
+		powerIncome = powerincom;
+	}
+	public virtual void SetLongestTimeOff()
+	{
+		if (mainScript.passedTime > longesTimeOffline) longesTimeOffline = mainScript.passedTime;
+	}
+	/// <summary>
+	/// Only these three statistics persist; powerIncome is rebuilt by SetPowerIncome.
+	/// </summary>
+	public virtual void Save()
+	{
+		PlayerPrefs.SetString("MostMoneyAtOnce", Convert.ToString(mostMoneyAtOnce));
+		PlayerPrefs.SetFloat("IncomePerSec", incomePerSecond);
+		PlayerPrefs.SetFloat("LongestTimeOffline", longesTimeOffline);
+	}
+	public virtual string print()
+	{
+		string temp = (("Most money owned at once: " + Convert.ToString(mostMoneyAtOnce)) + "\nIncome per second: " + Convert.ToString(incomePerSecond)) + "\nLongest time offline: " + ConvertTime() + "\nFactories: " + Convert.ToString(mainScript.buttons.Count) + "\\" + Convert.ToString(mainScript.GetMaxFac());
+		// Capacity and power lines appear only once the highest level reaches 10.
+		if (mainScript.GetHighestLevel() >= 10) { temp = temp + (("\nMax Capacity: " + Convert.ToString(mainScript.GetCapacity())) + "\nPower usage per second: ") + Convert.ToString(powerIncome); }
+		return temp;
+	}
+	/// <summary>
+	/// Splits seconds by repeated subtraction; 90061 gives 1 Days 1 Hours 1 Minutes 1 Seconds. The
+	/// strict comparisons leave exactly 86400 as 0 Days with 24 Hours.
+	/// </summary>
+	public virtual string ConvertTime()
+	{
+		float newlongesTimeOffline = longesTimeOffline;
+		int days = 0;
+		int hours = 0;
+		int minutes = 0;
+		string temp = null;
+		for(; newlongesTimeOffline > 86400; )
+		{
+			days++;
+			newlongesTimeOffline-=86400;
+		}
+		temp=(Convert.ToString(days)+" Days ");
+		for(; newlongesTimeOffline > 3600; )
+		{
+			hours++;
+			newlongesTimeOffline-=3600;
+		}
+		temp=temp+(Convert.ToString(hours)+" Hours ");
+		for(; newlongesTimeOffline > 60; )
+		{
+			minutes++;
+			newlongesTimeOffline-=60;
+		}
+		temp=temp+(Convert.ToString(minutes)+" Minutes "+Convert.ToString(newlongesTimeOffline)+" Seconds");
+		return temp;
+	}
+	public virtual void Main()
+	{
+		
+	}
+}

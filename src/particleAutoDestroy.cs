@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+[Serializable]
+public class particleAutoDestroy : MonoBehaviour
+{
+    ParticleSystem ps;
+
+	public particleAutoDestroy()
+	{
+	}
+	/// <summary>
+	/// ps stays null if no ParticleSystem is attached, and the Update check then never destroys the
+	/// object.
+	/// </summary>
+	public virtual void Start()
+	{
+		ps = (ParticleSystem)GetComponent(typeof(ParticleSystem));
+	}
+	
+	public virtual void Update()
+	{
+        // Removes the whole GameObject once every particle has finished.
+        if(ps && !ps.IsAlive()){
+            Destroy(this.gameObject);
+        }
+	}
+	
+	public virtual void Main()
+	{
+	}
+	
+}

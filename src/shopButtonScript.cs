@@ -1,0 +1,90 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+[Serializable]
+public class shopButtonScript : MonoBehaviour
+{
+	public bool bought = false;
+	public GameObject sellSprite;
+	public Sprite soldSprite;
+	private MainScript mainScript;
+	private ModalWindow modalWindow;
+	public shopButtonScript()
+	{
+	}
+	public virtual void LoadVariables()
+	{
+		// Keys are built from the GameObject name, so two shop buttons with the same name share
+		// saved state.
+		if (PlayerPrefs.HasKey(this.name + "shop")) { ((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable = PlayerPrefs.GetInt(this.name + "shop") != 0; }
+		if (PlayerPrefs.HasKey(this.name + "shop_bought")) { bought = PlayerPrefs.GetInt(this.name + "shop_bought") != 0; }
+		sellSprite = transform.FindChild("Sell").gameObject;
+		mainScript = (MainScript) Camera.main.GetComponent(typeof(MainScript));
+		modalWindow = (ModalWindow) Camera.main.GetComponent(typeof(ModalWindow));
+		// The logged values read 0 when a key is missing, so they can differ from what was
+		// actually applied.
+		Debug.Log((("Called awake on shop button with interactable: " + (PlayerPrefs.GetInt(this.name + "shop") != 0)) + " and bought: ") + (PlayerPrefs.GetInt(this.name + "shop_bought") != 0));
+	}
+	public virtual void CheckSold()
+	{
+		if (bought) {
+			sellSprite.SetActive(true);
+			((Graphic)((Image) GetComponent(typeof(Image)))).color = new Color32(((byte)(255)), ((byte)(120)), ((byte)(17)), ((byte)(255)));		
+		}
+	}
+	public virtual void Press()
+	{
+		// Buying goes through MainScript; after a purchase, pressing again asks to confirm a sale
+		// instead.
+		if (!bought) {
+            mainScript.PressShop(gameObject);
+            CheckSold();
+			Debug.Log(this.name + " sent the message");
+		} else {modalWindow.Choice("Are you sure you want to sell " + this.name + " ?\nYou won't be able to buy it again!", new UnityEngine.Events.UnityAction(SellFactory), new UnityEngine.Events.UnityAction(Dummy));}
+		if(mainScript.save)Save();
+	}
+	public virtual void OnApplicationQuit()
+	{
+		// Saves on quit only on Windows; Android saves on pause instead.
+		if(Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor){if(mainScript.save) Save(); }
+		if(mainScript.debug) Debug.Log("Saved to: " + this.name + "shop " + ((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable);	
+	}
+	public virtual void OnApplicationPause()
+	{
+		if(Application.platform == RuntimePlatform.Android && mainScript.save)Save();
+	}
+	public virtual void Save()
+	{
+		PlayerPrefs.SetInt(this.name + "shop", ((!((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable) ? 0 : 1));
+		PlayerPrefs.SetInt(this.name + "shop_bought", ((!bought) ? 0 : 1));
+		Debug.Log((("Saved with interactable: " + ((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable) + " and bought: ") + bought);
+	}
+	/// <summary>
+	/// The refund is the shop's listed cost plus the income of each running job with this name; if
+	/// no shop entry matches, only the income part is paid.
+	/// </summary>
+	public virtual void SellFactory() {
+		int cost = 0;
+		Shop s; 
+		foreach(Shop _s in mainScript.shopList) {
+			s = _s;
+			if (s.name == this.name) cost = s.cost;
+		}
+		int i;
+		for (i = 0; i < mainScript.buttons.Count; i++) { if (this.name == ((JobScript)mainScript.buttons[i].GetComponent(typeof(JobScript))).jobName) cost = (int)(cost + ((JobScript)mainScript.buttons[i].GetComponent(typeof(JobScript))).income); }
+        mainScript.money = mainScript.money + cost;
+        mainScript.DeleteFactory(this.name);
+		// Clearing the saved key and disabling the button keeps the factory from being bought
+		// again.
+		PlayerPrefs.DeleteKey(this.name);
+		((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable = false;
+        ((Image)sellSprite.GetComponent(typeof(Image))).sprite = soldSprite;
+
+    }
+	public virtual void Dummy(){}
+	public virtual void Main()
+	{
+	}
+	
+}
