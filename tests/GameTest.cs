@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,6 +16,21 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
         Environment.SetEnvironmentVariable("UNITY_PLATFORM", null);
         Engine.Clear();
+    }
+
+    protected static MainScript Main { get { return Camera.main.GetComponent<MainScript>(); } }
+
+    protected static string Run(string command) { return Program.Run(command); }
+
+    protected static GameObject Find(string name) { return GameObject.Find(name); }
+
+    protected static string TextOf(string name) { return Find(name).GetComponent<Text>().text; }
+
+    /// <summary>Quits, as the player would, and starts the game again.</summary>
+    protected static void Restart()
+    {
+        Run("quit");
+        Program.Start();
     }
 
     public void Dispose()
