@@ -66,11 +66,9 @@ using System;
                         income += income / 100 * (upgradeIncreaseRate / 4);
                     else
                         powerCost += powerCost / 100 * upgradeIncreaseRate;
-                    // The cost grows after the upgrade is bought, so spentMoney records the new,
-                    // higher cost.
+                    mainScript.spentMoney = mainScript.spentMoney + (long)upgradeCost;
                     upgradeCost += upgradeCost / 100 * upgradeIncreaseRate;
                     upgradeCost = Mathf.RoundToInt(upgradeCost);
-                    mainScript.spentMoney = mainScript.spentMoney + (long)upgradeCost;
                     GameObject clone = null;
                     if (particleEffect != null)
                         clone = Instantiate(particleEffect, gameObject.transform.position, Quaternion.identity) as GameObject;

@@ -110,14 +110,15 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void ClickingARowUpgradesIt()
+    public void ClickingARowUpgradesItAndRecordsThePricePaid()
     {
         BuyFactories(1);
         JobScript job = Jobs[0];
         float income = job.income, cost = job.upgradeCost;
-        long money = Main.money;
+        long money = Main.money, spent = Main.spentMoney;
         Run("click Job(Clone)");
         Assert.Equal(money - (long)cost, Main.money);
+        Assert.Equal(spent + (long)cost, Main.spentMoney);
         Assert.True(job.income > income);
         Assert.True(job.upgradeCost > cost);
         Assert.Contains("upgrade costs: " + job.upgradeCost, job.transform.FindChild("Text").GetComponent<Text>().text);
