@@ -117,6 +117,7 @@ using System;
             public void LoadVariables()
             {
                 mainScript = Camera.main.GetComponent(typeof(MainScript)) as MainScript;
+                lastShoot = Time.time;
 
                 // Expects children named Text, ProgressBar and Image under this job.
                 jobText = transform.FindChild("Text").GetComponent(typeof(Text)) as Text;

@@ -110,6 +110,17 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void AFactoryBoughtLaterFirstPaysOneCycle()
+    {
+        Run("wait 300");
+        Shop first = Main.shopList[0];
+        BuyFactories(1);
+        long money = Main.money;
+        Run("wait " + (first.completionTime + 0.1f));
+        Assert.Equal(money + first.income, Main.money);
+    }
+
+    [Fact]
     public void ClickingARowUpgradesItAndRecordsThePricePaid()
     {
         BuyFactories(1);
