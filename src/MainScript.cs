@@ -1166,10 +1166,7 @@ public class MainScript: MonoBehaviour
 			if (shopSelf.name == n.name) {
 				if (buttons.Count < maxFactoryAtOnce) {
 
-					// This compares spentMoney with the index of n.level inside levelReqs, not
-					// with the requirement value itself; IndexOf returns -1 when the level number
-					// is not among the requirement values, so the check then always passes.
-					if (spentMoney >= levelReqs.IndexOf (n.level)) {
+					if (spentMoney >= levelReqs [n.level]) {
 						if (freeFactoryReward > 0 || ComputeCorrectMoneySpending(n.cost)) {
 
 							//add only if its not a battery or market 

@@ -208,6 +208,15 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void ALockedLevelsShopCannotBeBought()
+    {
+        Main.money = 1000000;
+        Main.PressShop(Main.shopScrollView.FindChild("Level1/" + Main.shopList[2].name).gameObject);
+        Assert.Empty(Main.buttons);
+        Assert.Equal(1000000, Main.money);
+    }
+
+    [Fact]
     public void LevelTabsShowTheirPriceAndHideTheirShopsUntilUnlocked()
     {
         Transform level10 = Main.shopScrollView.FindChild("Level10");
