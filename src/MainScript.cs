@@ -953,7 +953,8 @@ public class MainScript: MonoBehaviour
 
 		//save this string
 		PlayerPrefs.SetString ("ButtonNames", buttonNames);
-	}
+	} else
+		PlayerPrefs.DeleteKey ("ButtonNames");
 
 		PlayerPrefs.SetString ("SpentMoney", spentMoney.ToString ());
 		PlayerPrefs.SetString ("ExtraSpentMoney", extraMoneyHolder[1].ToString ());

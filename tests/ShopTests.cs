@@ -154,6 +154,20 @@ public class ShopTests : GameTest
         Assert.Equal(first.name + " is not interactable", Run("click " + first.name));
     }
 
+    [Fact]
+    public void ASoldLastFactoryStaysSoldAfterARestart()
+    {
+        Shop first = Main.shopList[0];
+        BuyFactories(1);
+        Restart();
+        Assert.Single(Main.buttons);
+        Run("click " + first.name);
+        Run("click Yes");
+        Restart();
+        Assert.Empty(Main.buttons);
+        Assert.Equal(first.name + " is not interactable", Run("click " + first.name));
+    }
+
     static void ShowShopView(string tab)
     {
         Run("click ShopBack");
