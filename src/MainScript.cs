@@ -582,12 +582,11 @@ public class MainScript: MonoBehaviour
 	{
 		
 
-		// The price is capacity squared before the raise, e.g. 100 costs 10000; the spentMoney
-		// below is squared after the raise, e.g. 40000, so spentMoney grows by more than was paid.
+		// The price is capacity squared before the raise, e.g. 100 costs 10000.
 		if(ComputeCorrectMoneySpending(Convert.ToInt64(Mathf.Pow (capacity, 2F)))){
+		spentMoney += Convert.ToInt64 (Mathf.Pow (capacity, 2F));
 		capacity += 100;
 
-		spentMoney += Convert.ToInt64 (Mathf.Pow (capacity, 2F));
 			tapTexts [2].text = "Increase capacity\nNext upgrade costs: " + ConvertMoneyDisplay (Convert.ToInt64 (Mathf.Pow (capacity, 2F)), 0) + "$";
 
 		}

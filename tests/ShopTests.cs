@@ -12,17 +12,7 @@ public class ShopTests : GameTest
         Program.Start();
     }
 
-    static JobScript[] Jobs { get { return Main.buttons.Select(b => b.GetComponent<JobScript>()).ToArray(); } }
-
     static bool Locked(int level) { return Find("Level" + level).transform.FindChild("Lock").gameObject.activeSelf; }
-
-    // Buys the factories of levels 0 to 9 in order, the first `count` of them.
-    static void BuyFactories(int count)
-    {
-        Main.money = 1000000;
-        foreach (Shop shop in Main.shopList.Where(s => s.level < 10).Take(count))
-            Run("click " + shop.name);
-    }
 
     [Fact]
     public void StartReadsTheConfigAndBuildsTheShop()
@@ -52,10 +42,7 @@ public class ShopTests : GameTest
     public void TapUpgradeChargesRaisesIncomeAndShowsTheNextPrice()
     {
         Main.money = 1500;
-        Run("click ShopBack");
-        Run("wait 1");
-        Run("click GenericTab");
-        Run("wait 1");
+        ShowTab("ShopBack", "GenericTab");
         Run("click TapUpgrade");
         Assert.Equal(500, Main.money);
         Assert.Equal(1000, Main.spentMoney);
@@ -168,14 +155,6 @@ public class ShopTests : GameTest
         Assert.Equal(first.name + " is not interactable", Run("click " + first.name));
     }
 
-    static void ShowShopView(string tab)
-    {
-        Run("click ShopBack");
-        Run("wait 1");
-        Run("click " + tab);
-        Run("wait 1");
-    }
-
     [Fact]
     public void PastTheFactoryLimitTheLimitDialogShowsUntilASlotIsBought()
     {
@@ -184,14 +163,14 @@ public class ShopTests : GameTest
         Assert.StartsWith("You have reached the max amount of factories", TextOf("Question"));
         Assert.True(Main.tutorialPanels[4].activeSelf);
 
-        ShowShopView("GenericTab");
+        ShowTab("ShopBack", "GenericTab");
         long money = Main.money;
         int max = Main.GetMaxFac();
         Run("click MaxFactories");
         Assert.Equal(max + 1, Main.GetMaxFac());
         Assert.Equal(money - 10000, Main.money);
         Assert.EndsWith("Upgrade cost: 20000$", Main.maxFacButton.transform.FindChild("Text").GetComponent<Text>().text);
-        ShowShopView("FactoriesTab");
+        ShowTab("ShopBack", "FactoriesTab");
         Run("click " + Main.shopList[max].name);
         Assert.Equal(max + 1, Main.buttons.Count);
     }

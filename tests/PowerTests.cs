@@ -1,0 +1,55 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>J10: power mode from level 10.</summary>
+public class PowerTests : GameTest
+{
+    public PowerTests()
+    {
+        Program.Start();
+        ReachLevel10();
+    }
+
+    static string Battery { get { return Find("BatteryFill").transform.FindChild("Text").GetComponent<Text>().text; } }
+
+    [Fact]
+    public void PowerModeSwitchesTheTapsAndTapsFillTheBattery()
+    {
+        Run("click SwitchButton");
+        Assert.False(Main.moneyTapButton.activeSelf);
+        Run("click PowerTapButton");
+        Run("click PowerTapButton");
+        Assert.Equal(2, Main.power);
+        Assert.Equal("2%", Battery);
+        Run("click SwitchButton");
+        Assert.True(Main.moneyTapButton.activeSelf);
+        Assert.False(Main.powerTapButton.activeSelf);
+    }
+
+    [Fact]
+    public void PowerTapUpgradeSharesTheTapPriceAndShowsTheNext()
+    {
+        ShowTab("ShopBack", "GenericTab");
+        long money = Main.money;
+        Run("click PowerTapUpgrade");
+        Assert.Equal(money - 1000, Main.money);
+        string next = "Increase tap efficiency\nNext upgrade costs: " + (2000 + 2 * (long)Main.tapIncome) + "$";
+        Assert.Equal(next, Main.tapTexts[1].text);
+        Run("click TapUpgrade");
+        Assert.Equal(money - 1000 - (2000 + 2 * 1), Main.money);
+    }
+
+    [Fact]
+    public void CapacityUpgradeChargesRecordsThePriceAndShowsTheNext()
+    {
+        ShowTab("ShopBack", "GenericTab");
+        long money = Main.money, spent = Main.spentMoney;
+        Run("click CapacityUpgrade");
+        Assert.Equal(200, Main.GetCapacity());
+        Assert.Equal(money - 10000, Main.money);
+        Assert.Equal(spent + 10000, Main.spentMoney);
+        Assert.Equal("Increase capacity\nNext upgrade costs: 40000$", Main.tapTexts[2].text);
+    }
+}
