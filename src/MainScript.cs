@@ -562,9 +562,9 @@ public class MainScript: MonoBehaviour
 	public virtual void AddPower (long power)
 	{
 
-		// A change that would leave power above capacity or at zero or below is dropped whole, not
-		// clamped, so a drain to exactly zero never happens here.
-		if (this.power + power <= capacity && (this.power + power) > 0)
+		// A change that would leave power above capacity or below zero is dropped whole, not
+		// clamped.
+		if (this.power + power <= capacity && (this.power + power) >= 0)
 			this.power += power;
 	}
 

@@ -52,4 +52,32 @@ public class PowerTests : GameTest
         Assert.Equal(spent + 10000, Main.spentMoney);
         Assert.Equal("Increase capacity\nNext upgrade costs: 40000$", Main.tapTexts[2].text);
     }
+
+    [Fact]
+    public void APowerFactoryPaysOnlyWhilePowerLastsAndDrainsItToZero()
+    {
+        Shop farm = Main.shopList.First(s => s.powerUsage > 0);
+        Main.power = farm.powerUsage;
+        Run("click " + farm.name);
+        long money = Main.money;
+        Run("wait " + (farm.completionTime + 0.2f));
+        Assert.Equal(0, Main.power);
+        Assert.True(Main.money > money);
+        money = Main.money;
+        Run("wait " + farm.completionTime);
+        Assert.Equal(money, Main.money);
+    }
+
+    [Fact]
+    public void PowerStaysWithinZeroAndCapacity()
+    {
+        Main.AddPower(Main.GetCapacity());
+        Assert.Equal(Main.GetCapacity(), Main.power);
+        Main.AddPower(1);
+        Assert.Equal(Main.GetCapacity(), Main.power);
+        Main.AddPower(-Main.GetCapacity() - 1);
+        Assert.Equal(Main.GetCapacity(), Main.power);
+        Main.AddPower(-Main.GetCapacity());
+        Assert.Equal(0, Main.power);
+    }
 }
