@@ -134,9 +134,7 @@ using System;
                 {
                     string[] loaded = PlayerPrefs.GetString(jobName).Split(':');
                     income = float.Parse(loaded[0]);
-                    // Parsed as int, so a saved upgradeCost with a fraction fails to load;
-                    // IncreaseIncome rounds it to keep it whole.
-                    upgradeCost = int.Parse(loaded[1]);
+                    upgradeCost = float.Parse(loaded[1]);
                     completionTime = float.Parse(loaded[2]);
                     // Adds the fraction of a cycle that elapsed offline to the saved fill, e.g.
                     // fill 0.2, 7 s away, completionTime 5 gives 0.2 + 0.4 = 0.6.
