@@ -44,6 +44,18 @@ public class SaveTests : GameTest
     }
 
     [Fact]
+    public void AFactoryBoughtThisSessionEarnsNothingOffline()
+    {
+        BuyFactories(1);
+        JobScript job = Jobs[0];
+        Main.passedTime = 100;
+        Assert.Equal(job.jobName, job.OfflineMoneyCalc());
+        Assert.Equal(0, Main.offlineMoney);
+        job.newlyBought = false;
+        Assert.Equal(job.jobName + "->" + Convert.ToInt64(job.income * 100 / job.completionTime), job.OfflineMoneyCalc());
+    }
+
+    [Fact]
     public void OnAndroidPauseSavesAndResumeShowsTheEarnings()
     {
         BuyFactories(1);
