@@ -69,10 +69,10 @@ namespace UnityEngine
             return root;
         }
 
+        // The object and its children leave the scene at the end of the frame.
         public static void Destroy(Object obj)
         {
-            GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-            Engine.toDestroy.Add(go);
+            Engine.toDestroy.Add((GameObject)obj);
         }
 
         public static Object[] FindObjectsOfType(Type type)

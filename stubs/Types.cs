@@ -58,8 +58,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random generator = new System.Random();
-        public static void InitState(int seed) { generator = new System.Random(seed); }
+        static readonly System.Random generator = new System.Random();
         // Both ends can come out, as in Unity.
         public static float Range(float min, float max) { return min + (float)(generator.Next() / (double)(int.MaxValue - 1)) * (max - min); }
         public static int Range(int min, int max) { return max > min ? generator.Next(min, max) : min; }
