@@ -424,7 +424,8 @@ public class MainScript: MonoBehaviour
 		if (Time.time - lastEvent >= eventTimer) {
 			TryEvent ();
 			lastEvent = Time.time;
-			Save ();
+			if (save)
+				Save ();
 		}
 
 		// Through float this loses precision and overflows long once extraMoneyHolder[0] is large.

@@ -100,6 +100,8 @@ public class SaveTests : GameTest
         Assert.False(PlayerPrefs.HasKey("Money"));
         Assert.Equal(0, Main.money);
         Assert.Equal(0, Main.spentMoney);
+        Run("wait " + (Main.eventTimer + 1));
+        Assert.False(PlayerPrefs.HasKey("Money"));
         Restart();
         Assert.Empty(Main.buttons);
         Assert.True(Find(Main.shopList[0].name).GetComponent<UnityEngine.UI.Button>().interactable);
