@@ -407,18 +407,18 @@ public class MainScript: MonoBehaviour
 			money = 0;
 
 		//Display crossing billion/trillion/etc for money
-		if (money >= Mathf.Pow (10, 18)) {
+		if (money >= (long)1e18) {
 			extraMoneyHolder [0]++;
-			money = 0;
+			money -= (long)1e18;
 		}
 
-		if (spentMoney >= Mathf.Pow (10, 18)) {
+		if (spentMoney >= (long)1e18) {
 			extraMoneyHolder [1]++;
-			spentMoney = 0;
+			spentMoney -= (long)1e18;
 		}
-		if (tapIncreaseCost >= Mathf.Pow(10,18)){
+		if (tapIncreaseCost >= (long)1e18){
 			extraMoneyHolder[2]++;
-			tapIncreaseCost = 0;
+			tapIncreaseCost -= (long)1e18;
 		}
 		//Let's try it? We slug it out
 		if (Time.time - lastEvent >= eventTimer) {
@@ -529,13 +529,10 @@ public class MainScript: MonoBehaviour
 		// spent always takes the else branch and adds money, which is how type 1 events pay out.
 		if (spent > money) {
 			if (extraMoneyHolder [0] > 0) {
-				// The shortfall is cast to int, so a shortfall above int.MaxValue wraps; the
-				// borrow takes one 10^18 unit from extraMoneyHolder[0] and leaves money at 10^18
+				// The borrow takes one 10^18 unit from extraMoneyHolder[0] and leaves money at 10^18
 				// minus the shortfall, e.g. money 5, spent 20 gives money 10^18 - 15.
-				int moneyHold = (int)(spent - money);
-				// Mathf.Pow works in float, so 10^18 minus a small shortfall rounds to the nearest
-				// float and small amounts are lost in the borrow.
-				money =(long)(Mathf.Pow (10, 18) - moneyHold);
+				long moneyHold = spent - money;
+				money = (long)1e18 - moneyHold;
 				extraMoneyHolder [0]--;
 			} else {
 				return false;

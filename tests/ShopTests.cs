@@ -53,6 +53,19 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void MoneyPastTenToTheEighteenIsKeptAndLentBackInFull()
+    {
+        const long unit = 1000000000000000000;
+        Main.money = unit + 5;
+        Run("wait 0.2");
+        Assert.Equal(5, Main.money);
+        Assert.Equal("1  Quintillion$", TextOf("Money"));
+        ShowTab("ShopBack", "GenericTab");
+        Run("click TapUpgrade");
+        Assert.Equal(unit - 995, Main.money);
+    }
+
+    [Fact]
     public void BuyingAFactorySpendsAddsARowAndMarksTheButtonSold()
     {
         Shop first = Main.shopList[0];
