@@ -524,11 +524,14 @@ public class MainScript: MonoBehaviour
 	///<remarks>Used to computer correct spending operation. Needed as sometimes I use extra -extra- money holder if main money holder is less 10^18. :(</remarks>
 	/// <returns>No return</returns>
 	///</details>
-	public virtual bool ComputeCorrectMoneySpending(long spent){
-		// Returns false only when money is short and there is no 10^18 unit to borrow; a negative
-		// spent always takes the else branch and adds money, which is how type 1 events pay out.
+	public virtual bool ComputeCorrectMoneySpending(long spent, long extraSpent = 0){
+		// Returns false only when fewer than extraSpent 10^18 units are held, or money is short and
+		// there is no further unit to borrow; a negative spent always takes the else branch and adds
+		// money, which is how type 1 events pay out.
+		if (extraMoneyHolder [0] < extraSpent)
+			return false;
 		if (spent > money) {
-			if (extraMoneyHolder [0] > 0) {
+			if (extraMoneyHolder [0] > extraSpent) {
 				// The borrow takes one 10^18 unit from extraMoneyHolder[0] and leaves money at 10^18
 				// minus the shortfall, e.g. money 5, spent 20 gives money 10^18 - 15.
 				long moneyHold = spent - money;
@@ -542,6 +545,7 @@ public class MainScript: MonoBehaviour
 				Debug.Log("Substract: "+spent+ " from: "+ money + " money, as such we get: " + (money - spent));
 			money = money - spent;
 		}
+		extraMoneyHolder [0] -= extraSpent;
 
 		return true;
 	}
@@ -645,9 +649,8 @@ public class MainScript: MonoBehaviour
 	///</details>
 	public virtual void IncreaseTap (int type)
 	{
-		// The price includes extraMoneyHolder[2] units of 10^18 through float, so once that
-		// counter is set the Convert.ToInt64 can exceed the long range and throw.
-		if (ComputeCorrectMoneySpending (Convert.ToInt64(tapIncreaseCost + extraMoneyHolder [2] * Mathf.Pow (10, 18)))) {
+		// The price is tapIncreaseCost plus extraMoneyHolder[2] units of 10^18.
+		if (ComputeCorrectMoneySpending (tapIncreaseCost, extraMoneyHolder [2])) {
 
 			
 			switch (type) {

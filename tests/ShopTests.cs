@@ -53,7 +53,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void MoneyPastTenToTheEighteenIsKeptAndLentBackInFull()
+    public void MoneyAndPricesPastTenToTheEighteenAreKeptAndPaidInFull()
     {
         const long unit = 1000000000000000000;
         Main.money = unit + 5;
@@ -63,6 +63,20 @@ public class ShopTests : GameTest
         ShowTab("ShopBack", "GenericTab");
         Run("click TapUpgrade");
         Assert.Equal(unit - 995, Main.money);
+
+        Run("quit");
+        PlayerPrefs.SetString("Money", "0");
+        PlayerPrefs.SetString("ExtraMoneyHolder", "12");
+        PlayerPrefs.SetString("tapCost", "1000");
+        PlayerPrefs.SetString("tapCost_Extra", "10");
+        PlayerPrefs.Save();
+        Program.Start();
+        ShowTab("ShopBack", "GenericTab");
+        Run("click TapUpgrade");
+        Assert.Equal(unit - 1000, Main.money);
+        Assert.Equal("1  Quintillion$", TextOf("Money"));
+        Run("click TapUpgrade");
+        Assert.Equal(unit - 1000, Main.money);
     }
 
     [Fact]
