@@ -150,11 +150,11 @@ using System;
             public string OfflineMoneyCalc()
             {
                 string summary = jobName;
-                // Jobs bought this session earn nothing offline; power is applied with powerCost's
-                // sign as stored.
-                if (!newlyBought && mainScript.power + (Convert.ToInt64(powerCost * (mainScript.passedTime / completionTime))) >= 0)
+                // Jobs bought this session earn nothing offline; as online, each cycle uses powerCost
+                // and pays only if the power lasts.
+                if (!newlyBought && mainScript.power - (Convert.ToInt64(powerCost * (mainScript.passedTime / completionTime))) >= 0)
                 {
-                    mainScript.AddPower(Convert.ToInt64(powerCost * (mainScript.passedTime / completionTime)));
+                    mainScript.AddPower(-Convert.ToInt64(powerCost * (mainScript.passedTime / completionTime)));
                     // Whole cycles are not counted separately, so partial cycles pay too, e.g. 12
                     // s at completionTime 5 pays income * 2.4.
                     mainScript.offlineMoney = mainScript.offlineMoney + Convert.ToInt64(income * (mainScript.passedTime / completionTime));

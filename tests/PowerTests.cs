@@ -69,6 +69,23 @@ public class PowerTests : GameTest
     }
 
     [Fact]
+    public void OfflineAPowerFactoryUsesPowerAndPaysOnlyIfItLasts()
+    {
+        Shop farm = Main.shopList.First(s => s.powerUsage > 0);
+        Run("click " + farm.name);
+        JobScript job = Assert.Single(Jobs);
+        job.newlyBought = false;
+        Main.passedTime = 2 * farm.completionTime;
+        Main.power = 2 * farm.powerUsage - 1;
+        job.OfflineMoneyCalc();
+        Assert.Equal(0, Main.offlineMoney);
+        Main.power = 2 * farm.powerUsage;
+        job.OfflineMoneyCalc();
+        Assert.Equal(0, Main.power);
+        Assert.Equal(2 * (long)farm.income, Main.offlineMoney);
+    }
+
+    [Fact]
     public void PowerStaysWithinZeroAndCapacity()
     {
         Main.AddPower(Main.GetCapacity());
