@@ -564,10 +564,9 @@ public class MainScript: MonoBehaviour
 	public virtual void AddPower (long power)
 	{
 
-		// A change that would leave power above capacity or below zero is dropped whole, not
-		// clamped.
-		if (this.power + power <= capacity && (this.power + power) >= 0)
-			this.power += power;
+		// A change that would leave power below zero is dropped whole; one past capacity fills it.
+		if ((this.power + power) >= 0)
+			this.power = Math.Min (this.power + power, capacity);
 	}
 
 	//Increases capacity
