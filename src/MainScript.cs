@@ -666,10 +666,11 @@ public class MainScript: MonoBehaviour
 				spentMoney += tapIncreaseCost;
 				// The next cost is the old cost plus itself plus twice the new tapIncome, e.g.
 				// cost 1000 and tapIncome 3 give 2006; it is shared by the money and power tap
-				// upgrades.
+				// upgrades, so both labels show it.
 				tapIncreaseCost += Convert.ToInt64(tapIncome*2 + tapIncreaseCost);
 			Debug.Log(tapIncreaseCost / 100 * tapIncomeIncrease);
-			tapTexts [type].text = "Increase tap efficiency\nNext upgrade costs: " + ConvertMoneyDisplay(tapIncreaseCost, extraMoneyHolder[2]) + "$";
+			tapTexts [0].text = "Increase tap efficiency\nNext upgrade costs: " + ConvertMoneyDisplay(tapIncreaseCost, extraMoneyHolder[2]) + "$";
+			tapTexts [1].text = tapTexts [0].text;
 		}
 	}
 
