@@ -1430,9 +1430,8 @@ public class MainScript: MonoBehaviour
 				}
 			}
 
-			// A job owned twice counts twice, so the counts can match with a requirement missing;
-			// every required job must be owned at least once.
-			if (availableJobScripts.Count == allrequirements.Length) {
+			// Every required job must be owned at least once, however many copies of each there are.
+			if (Array.TrueForAll (allrequirements, r => availableJobScripts.Exists (j => j.jobName == r))) {
 
 				if(debug)
 					Debug.Log ("Requirements met of the event");
