@@ -828,14 +828,13 @@ public class MainScript: MonoBehaviour
 	public virtual void DeleteFactory (string name)
 	{
 		var n = 0;
-		// After RemoveAt the next item shifts into index n and n still increments, so of two
-		// adjacent matches only the first is removed.
+		// After RemoveAt the next item shifts into index n, so n advances only past a kept item.
 		while (n < buttons.Count) {
 			if (name == buttons [n].GetComponent<JobScript> ().jobName) {
 				GameObject.Destroy (buttons [n]);
 				buttons.RemoveAt (n);
-			}
-			n++;
+			} else
+				n++;
 		}
 	}
 
