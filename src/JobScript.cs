@@ -138,7 +138,7 @@ using System;
                     completionTime = float.Parse(loaded[2]);
                     // Adds the fraction of a cycle that elapsed offline to the saved fill, e.g.
                     // fill 0.2, 7 s away, completionTime 5 gives 0.2 + 0.4 = 0.6.
-                    float leftOffset = (float.Parse(loaded[3]) + (mainScript.passedTime % completionTime) / completionTime) % completionTime;
+                    float leftOffset = (float.Parse(loaded[3]) + (mainScript.passedTime % completionTime) / completionTime) % 1;
                     Debug.Log("Offline fill: " + leftOffset);
                     progressBar.fillAmount = leftOffset;
                     powerCost = float.Parse(loaded[4]);
