@@ -63,7 +63,7 @@ using System;
                 // way.
                 if(mainScript.ComputeCorrectMoneySpending((long) upgradeCost)){
                     if (powerCost <= 0)
-                        income += income / 100 * (upgradeIncreaseRate / 4);
+                        income += income / 100 * (upgradeIncreaseRate / 4f);
                     else
                         powerCost += powerCost / 100 * upgradeIncreaseRate;
                     mainScript.spentMoney = mainScript.spentMoney + (long)upgradeCost;
