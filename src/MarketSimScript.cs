@@ -87,7 +87,7 @@ public class MarketSimScript : MonoBehaviour
             }
         }
         if (PlayerPrefs.HasKey("HelperTimer"))
-            helperTimer = PlayerPrefs.GetFloat("HelperTimer") + GetComponent<MainScript>().passedTime % changeTimer / changeTimer % changeTimer;
+            helperTimer = PlayerPrefs.GetFloat("HelperTimer") - GetComponent<MainScript>().passedTime;
         UpdateButtons();
     }
     public virtual void OnApplicationQuit()
