@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J11: random events, each eventTimer.</summary>
+/// <summary>Random events, each eventTimer.</summary>
 public class EventTests : GameTest
 {
     public EventTests()

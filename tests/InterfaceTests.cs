@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J14 to J17: statistics, settings, tutorial panels and tabs.</summary>
+/// <summary>Statistics, settings, tutorial panels and tabs.</summary>
 public class InterfaceTests : GameTest
 {
     public InterfaceTests()

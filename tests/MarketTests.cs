@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J18: the stock market, open from level 20.</summary>
+/// <summary>The stock market, open from level 20.</summary>
 public class MarketTests : GameTest
 {
     public MarketTests()

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J10: power mode from level 10.</summary>
+/// <summary>Power mode from level 10.</summary>
 public class PowerTests : GameTest
 {
     public PowerTests()

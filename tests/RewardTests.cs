@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J19 to J21: the ad token, the wheel of fortune and the turning decoration.</summary>
+/// <summary>The ad token, the wheel of fortune and the turning decoration.</summary>
 public class RewardTests : GameTest
 {
     public RewardTests()

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J12 and J13: saving, loading, time away, and deleting the saves.</summary>
+/// <summary>Saving, loading, time away, and deleting the saves.</summary>
 public class SaveTests : GameTest
 {
     public SaveTests()

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1 to J9: start, taps, the shop, factories and levels, through the loaded scene.</summary>
+/// <summary>Start, taps, the shop, factories and levels, through the loaded scene.</summary>
 public class ShopTests : GameTest
 {
     public ShopTests()
