@@ -26,7 +26,7 @@ public class Ads : MonoBehaviour
     public void Start()
     {
         _button = GetComponent<Button>();
-        mainScript = Camera.main.GetComponent(typeof(MainScript)) as MainScript;
+        mainScript = Camera.main.GetComponent<MainScript>();
     }
 
     public void Update()

@@ -75,7 +75,7 @@ using System;
                     if (clone != null)
                         clone.transform.SetParent(gameObject.transform);
                     if (buySound != null && mainScript.sound)
-                        (mainScript.gameObject.GetComponent(typeof(AudioSource)) as AudioSource).PlayOneShot(buySound);
+                        mainScript.GetComponent<AudioSource>().PlayOneShot(buySound);
                     mainScript.stats.SetIncomePerSecond();
                 }
                 jobText.text = jobName + "\n profit: " + ConvertDisplay((float) Math.Round(income, 2)) + "\n upgrade costs: " + ConvertDisplay(upgradeCost);
@@ -116,13 +116,13 @@ using System;
 
             public void LoadVariables()
             {
-                mainScript = Camera.main.GetComponent(typeof(MainScript)) as MainScript;
+                mainScript = Camera.main.GetComponent<MainScript>();
                 lastShoot = Time.time;
 
                 // Expects children named Text, ProgressBar and Image under this job.
-                jobText = transform.FindChild("Text").GetComponent(typeof(Text)) as Text;
-                progressBar = transform.FindChild("ProgressBar").GetComponent(typeof(Image)) as Image;
-                imageDisplay = transform.FindChild("Image").GetComponent(typeof(Image)) as Image;
+                jobText = transform.FindChild("Text").GetComponent<Text>();
+                progressBar = transform.FindChild("ProgressBar").GetComponent<Image>();
+                imageDisplay = transform.FindChild("Image").GetComponent<Image>();
 
                 jobText.text = jobName + "\n profit: " + ConvertDisplay((float) Math.Round(income, 2)) + "\n upgrade costs: " + ConvertDisplay(upgradeCost);
                 if (powerCost > 0)

@@ -17,12 +17,12 @@ public class ModalWindow : MonoBehaviour
 
 	public virtual void Choice (string question, UnityAction yesEvent)
 	{
-		Choice (question, (Sprite)null, yesEvent, null);
+		Choice (question, null, yesEvent, null);
 	}
 
 	public virtual void Choice (string question, UnityAction yesEvent, UnityAction noEvent)
 	{
-		Choice (question, (Sprite)null, yesEvent, noEvent);
+		Choice (question, null, yesEvent, noEvent);
 	}
 
 	public virtual void Choice (string question, Sprite icon, UnityAction yesEvent)

@@ -12,7 +12,7 @@ public class Statistics : MonoBehaviour
 	public MainScript mainScript;
 	public virtual void AssignVariables()
 	{
-		mainScript = (MainScript) Camera.main.GetComponent(typeof(MainScript));
+		mainScript = Camera.main.GetComponent<MainScript>();
 		// Stored as a string because PlayerPrefs has no long type; a float would lose precision on
 		// large sums.
 		if (PlayerPrefs.HasKey("MostMoneyAtOnce")) { mostMoneyAtOnce = Convert.ToInt64(PlayerPrefs.GetString("MostMoneyAtOnce")); }
@@ -33,7 +33,7 @@ public class Statistics : MonoBehaviour
 		GameObject y;
 		foreach(GameObject _y in mainScript.buttons) {
 			y = _y;
-			incomePerSec += ((JobScript)y.GetComponent(typeof(JobScript))).income / ((JobScript)y.GetComponent(typeof(JobScript))).completionTime;
+			incomePerSec += y.GetComponent<JobScript>().income / y.GetComponent<JobScript>().completionTime;
 		}
 		incomePerSecond = incomePerSec;
 	}
@@ -47,7 +47,7 @@ public class Statistics : MonoBehaviour
 		GameObject y;
 		foreach(GameObject _y in mainScript.buttons) {
 			y = _y;
-			powerincom += ((JobScript)y.GetComponent(typeof(JobScript))).powerCost / ((JobScript)y.GetComponent(typeof(JobScript))).completionTime;
+			powerincom += y.GetComponent<JobScript>().powerCost / y.GetComponent<JobScript>().completionTime;
 		}
 		powerIncome = powerincom;
 	}

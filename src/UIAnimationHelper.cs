@@ -67,12 +67,12 @@ public class UIAnimationHelper : MonoBehaviour
         {
 			if (scrollViewNumber != -2) {
 				shopButtonAnimators[i].SetTrigger("change");
-				((Selectable)((Button) shopButtonAnimators[i].gameObject.GetComponent(typeof(Button)))).interactable = !((Selectable)((Button) shopButtonAnimators[i].gameObject.GetComponent(typeof(Button)))).interactable;
-				((AudioSource) GetComponent(typeof(AudioSource))).PlayOneShot(flipSound);
+				shopButtonAnimators[i].GetComponent<Button>().interactable = !shopButtonAnimators[i].GetComponent<Button>().interactable;
+				GetComponent<AudioSource>().PlayOneShot(flipSound);
 				yield return new WaitForSeconds(UnityEngine.Random.Range(0, maxRandomTime));
 			} else {
 				shopButtonAnimators[i].SetTrigger("open");	
-				((Selectable)((Button) shopButtonAnimators[i].gameObject.GetComponent(typeof(Button)))).interactable = true;
+				shopButtonAnimators[i].GetComponent<Button>().interactable = true;
 			}
 		}
 		// Runs only after all flips finish, so the new view appears at the end of the animation.
@@ -96,12 +96,12 @@ public class UIAnimationHelper : MonoBehaviour
 		{
 			if (contentNumber != -2) {
 				settingButtonAnimators[i].SetTrigger("change");
-				((Selectable)((Button) settingButtonAnimators[i].gameObject.GetComponent(typeof(Button)))).interactable = !((Selectable)((Button) settingButtonAnimators[i].gameObject.GetComponent(typeof(Button)))).interactable;			
-				((AudioSource) GetComponent(typeof(AudioSource))).PlayOneShot(flipSound);
+				settingButtonAnimators[i].GetComponent<Button>().interactable = !settingButtonAnimators[i].GetComponent<Button>().interactable;			
+				GetComponent<AudioSource>().PlayOneShot(flipSound);
 				yield return new WaitForSeconds(UnityEngine.Random.Range(0, maxRandomTime));
 			} else {
 				settingButtonAnimators[i].SetTrigger("open");
-				((Selectable)((Button) settingButtonAnimators[i].gameObject.GetComponent(typeof(Button)))).interactable = true;
+				settingButtonAnimators[i].GetComponent<Button>().interactable = true;
 			}
 		}
 		for (int i = 0; i < settingButtonContents.Length; i++)

@@ -16,7 +16,7 @@ public class particleAutoDestroy : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		ps = (ParticleSystem)GetComponent(typeof(ParticleSystem));
+		ps = GetComponent<ParticleSystem>();
 	}
 	
 	public virtual void Update()

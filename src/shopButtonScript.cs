@@ -17,20 +17,20 @@ public class shopButtonScript : MonoBehaviour
 	{
 		// Keys are built from the GameObject name, so two shop buttons with the same name share
 		// saved state.
-		if (PlayerPrefs.HasKey(this.name + "shop")) { ((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable = PlayerPrefs.GetInt(this.name + "shop") != 0; }
+		if (PlayerPrefs.HasKey(this.name + "shop")) { GetComponent<Button>().interactable = PlayerPrefs.GetInt(this.name + "shop") != 0; }
 		if (PlayerPrefs.HasKey(this.name + "shop_bought")) { bought = PlayerPrefs.GetInt(this.name + "shop_bought") != 0; }
 		sellSprite = transform.FindChild("Sell").gameObject;
-		mainScript = (MainScript) Camera.main.GetComponent(typeof(MainScript));
-		modalWindow = (ModalWindow) Camera.main.GetComponent(typeof(ModalWindow));
+		mainScript = Camera.main.GetComponent<MainScript>();
+		modalWindow = Camera.main.GetComponent<ModalWindow>();
 		// The logged values read 0 when a key is missing, so they can differ from what was
 		// actually applied.
-		Debug.Log((("Called awake on shop button with interactable: " + (PlayerPrefs.GetInt(this.name + "shop") != 0)) + " and bought: ") + (PlayerPrefs.GetInt(this.name + "shop_bought") != 0));
+		Debug.Log("Called awake on shop button with interactable: " + (PlayerPrefs.GetInt(this.name + "shop") != 0) + " and bought: " + (PlayerPrefs.GetInt(this.name + "shop_bought") != 0));
 	}
 	public virtual void CheckSold()
 	{
 		if (bought) {
 			sellSprite.SetActive(true);
-			((Graphic)((Image) GetComponent(typeof(Image)))).color = new Color32(((byte)(255)), ((byte)(120)), ((byte)(17)), ((byte)(255)));		
+			GetComponent<Image>().color = new Color32(255, 120, 17, 255);		
 		}
 	}
 	public virtual void Press()
@@ -48,7 +48,7 @@ public class shopButtonScript : MonoBehaviour
 	{
 		// Saves on quit only on Windows; Android saves on pause instead.
 		if(Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor){if(mainScript.save) Save(); }
-		if(mainScript.debug) Debug.Log("Saved to: " + this.name + "shop " + ((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable);	
+		if(mainScript.debug) Debug.Log("Saved to: " + this.name + "shop " + GetComponent<Button>().interactable);	
 	}
 	public virtual void OnApplicationPause()
 	{
@@ -56,9 +56,9 @@ public class shopButtonScript : MonoBehaviour
 	}
 	public virtual void Save()
 	{
-		PlayerPrefs.SetInt(this.name + "shop", ((!((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable) ? 0 : 1));
-		PlayerPrefs.SetInt(this.name + "shop_bought", ((!bought) ? 0 : 1));
-		Debug.Log((("Saved with interactable: " + ((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable) + " and bought: ") + bought);
+		PlayerPrefs.SetInt(this.name + "shop", GetComponent<Button>().interactable ? 1 : 0);
+		PlayerPrefs.SetInt(this.name + "shop_bought", bought ? 1 : 0);
+		Debug.Log("Saved with interactable: " + GetComponent<Button>().interactable + " and bought: " + bought);
 	}
 	/// <summary>
 	/// The refund is the shop's listed cost plus the income of each running job with this name; if
@@ -72,14 +72,14 @@ public class shopButtonScript : MonoBehaviour
 			if (s.name == this.name) cost = s.cost;
 		}
 		int i;
-		for (i = 0; i < mainScript.buttons.Count; i++) { if (this.name == ((JobScript)mainScript.buttons[i].GetComponent(typeof(JobScript))).jobName) cost = (int)(cost + ((JobScript)mainScript.buttons[i].GetComponent(typeof(JobScript))).income); }
+		for (i = 0; i < mainScript.buttons.Count; i++) { if (this.name == mainScript.buttons[i].GetComponent<JobScript>().jobName) cost = (int)(cost + mainScript.buttons[i].GetComponent<JobScript>().income); }
         mainScript.money = mainScript.money + cost;
         mainScript.DeleteFactory(this.name);
 		// Clearing the saved key and disabling the button keeps the factory from being bought
 		// again.
 		PlayerPrefs.DeleteKey(this.name);
-		((Selectable)((Button) this.gameObject.GetComponent(typeof(Button)))).interactable = false;
-        ((Image)sellSprite.GetComponent(typeof(Image))).sprite = soldSprite;
+		GetComponent<Button>().interactable = false;
+        sellSprite.GetComponent<Image>().sprite = soldSprite;
 
     }
 	public virtual void Dummy(){}
