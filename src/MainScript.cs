@@ -1502,18 +1502,4 @@ public class MainScript: MonoBehaviour
 	public virtual void Dummy(){
 		
 	}
-
-	//Main start overload method
-	/// <summary>
-	/// Base Main method. Used internally
-	/// </summary>
-	/// <returns>No returns</returns>
-	///  <details>
-	///<summary>Documentation</summary>
-	///<remarks>Empty stub method</remarks>
-	/// <returns>No return</returns>
-	///</details>
-	public virtual void Main ()
-	{
-	}
 }

@@ -102,8 +102,4 @@ public class Statistics : MonoBehaviour
 		temp=temp+(Convert.ToString(minutes)+" Minutes "+Convert.ToString(newlongesTimeOffline)+" Seconds");
 		return temp;
 	}
-	public virtual void Main()
-	{
-		
-	}
 }

@@ -125,8 +125,5 @@ public class UIAnimationHelper : MonoBehaviour
 			arr[i].SetTrigger("change");
 		}
 	}
-	public virtual void Main()
-	{
-	}
 	
 }

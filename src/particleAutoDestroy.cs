@@ -7,9 +7,6 @@ public class particleAutoDestroy : MonoBehaviour
 {
     ParticleSystem ps;
 
-	public particleAutoDestroy()
-	{
-	}
 	/// <summary>
 	/// ps stays null if no ParticleSystem is attached, and the Update check then never destroys the
 	/// object.
@@ -26,9 +23,4 @@ public class particleAutoDestroy : MonoBehaviour
             Destroy(this.gameObject);
         }
 	}
-	
-	public virtual void Main()
-	{
-	}
-	
 }

@@ -10,9 +10,6 @@ public class shopButtonScript : MonoBehaviour
 	public Sprite soldSprite;
 	private MainScript mainScript;
 	private ModalWindow modalWindow;
-	public shopButtonScript()
-	{
-	}
 	public virtual void LoadVariables()
 	{
 		// Keys are built from the GameObject name, so two shop buttons with the same name share
@@ -83,8 +80,5 @@ public class shopButtonScript : MonoBehaviour
 
     }
 	public virtual void Dummy(){}
-	public virtual void Main()
-	{
-	}
 	
 }
