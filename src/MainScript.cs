@@ -164,13 +164,9 @@ public class MainScript: MonoBehaviour
 	///</details>
 	public virtual void Awake ()
 	{
-        object[] resources = Resources.LoadAll("DynamicSprites", typeof(Sprite));
-
-        int i;
-        for (i = 0; i < resources.Length; i++)
+        foreach (Sprite sprite in Resources.LoadAll("DynamicSprites", typeof(Sprite)))
         {
-            Sprite obj = (Sprite)resources[i];
-            spritesList.Add(obj);
+            spritesList.Add(sprite);
         }
         ReadConfigFile (shopConfigName);
 		if (debug)
@@ -178,10 +174,8 @@ public class MainScript: MonoBehaviour
 		tutorialSaves = new bool[tutorialPanels.Length];
 		// Shop buttons are built before LoadPrefSaves so UnlockLevel(0) there finds locks and
 		// buttons.
-		IEnumerator enumerator3 =shopList.GetEnumerator();
-		while(enumerator3.MoveNext()){
-			Shop k = (Shop)enumerator3.Current;
-			AddShop (k);
+		foreach (Shop s in shopList) {
+			AddShop (s);
 		}
 		//check what varaibles the playerprefs has and load them
 		LoadPrefSaves ();
@@ -206,10 +200,8 @@ public class MainScript: MonoBehaviour
 			// Names saved by Save are ':'-joined; AddNewJob adds one job per name, so duplicates
 			// restore duplicates.
 			string[] buttonNames = PlayerPrefs.GetString ("ButtonNames").Split (":" [0]);
-			int i = 0;
-			string[] array = buttonNames;
-			for (int length2 = array.Length; i < length2; i++) {
-				AddNewJob (array [i], false);
+			foreach (string buttonName in buttonNames) {
+				AddNewJob (buttonName, false);
 			}
 		}
 
@@ -384,11 +376,8 @@ public class MainScript: MonoBehaviour
 
 		moneyTextConversion = ConvertMoneyDisplay (money, extraMoneyHolder [0]);
 
-		var i = 0;
-		foreach(Text hold in moneyDisplay) {
-			
-			moneyDisplay [i].text = moneyTextConversion + "$";
-			i++;
+		foreach(Text display in moneyDisplay) {
+			display.text = moneyTextConversion + "$";
 		}
 
 		spentMoneyDisplay.text = "Money spent: " + ConvertMoneyDisplay (spentMoney, extraMoneyHolder [1]) + "$";
@@ -481,7 +470,6 @@ public class MainScript: MonoBehaviour
 	}
 
 	public virtual IEnumerator Tutorial(){
-		bool y = true;
 		if (tutorialSaves [0] == false) {
 			tutorialPanels [0].SetActive (true);
 			tutorialSaves [0] = true;
@@ -492,7 +480,7 @@ public class MainScript: MonoBehaviour
 
 			tutorialPanels [1].SetActive (true);
 			tutorialSaves [1] = true;
-		}else if(tutorialSaves[1] == y){
+		}else if(tutorialSaves[1]){
 			if(moneyTapButton.activeSelf)
 				StartCoroutine (this.GetComponent<UIAnimationHelper> ().MainAreaButtonAnimation ());
 		}
@@ -764,10 +752,7 @@ public class MainScript: MonoBehaviour
 	///</details>
 	public virtual void AddNewJob (string jobName, bool newlyBought)
 	{
-		IEnumerator enumerator1 = shopList.GetEnumerator();
-		try {
-			while(enumerator1.MoveNext()){
-			Shop s = (Shop)enumerator1.Current;
+		foreach (Shop s in shopList) {
 			if (s.name == jobName) {
 				GameObject newObj = (GameObject)Instantiate (buttonTemplate, Vector3.zero, Quaternion.identity);
 				JobScript script = newObj.GetComponent<JobScript> ();
@@ -804,11 +789,6 @@ public class MainScript: MonoBehaviour
 				if (debug)
 					Debug.Log ("Added factory");
 
-			}
-			}
-		} finally {
-			if (enumerator1 is IDisposable) {
-				(enumerator1 as IDisposable).Dispose ();
 			}
 		}
 			
@@ -1159,10 +1139,7 @@ public class MainScript: MonoBehaviour
 	public virtual void PressShop (GameObject shopSelf)
 	{
 		//if the max factories have reached, then don't allow buying (as of 0.1 alpha - used for debugging)
-		IEnumerator enumerator2 = shopList.GetEnumerator();
-		try {
-			while(enumerator2.MoveNext()){
-			Shop n = (Shop)enumerator2.Current;
+		foreach (Shop n in shopList) {
 			if (shopSelf.name == n.name) {
 				if (buttons.Count < maxFactoryAtOnce) {
 
@@ -1200,11 +1177,6 @@ public class MainScript: MonoBehaviour
 				} else {
 					GetComponent<ModalWindow> ().Choice ("You have reached the max amount of factories, which is: " + maxFactoryAtOnce + " .\nTo increase this, buy an upgrade under the Generic tab of the Shop!",eventImages[2],new UnityEngine.Events.UnityAction(Dummy));
 				}
-			}
-			}
-		} finally {
-			if (enumerator2 is IDisposable) {
-				(enumerator2 as IDisposable).Dispose ();
 			}
 		}
 
@@ -1256,7 +1228,6 @@ public class MainScript: MonoBehaviour
 	public virtual void AddShop (Shop s)
 	{
 		//if there's no level, create it
-		bool condition = true;
 		if (GameObject.Find ("Level" + s.level) == null) {
 			GameObject newLevelTab = (GameObject)Instantiate (shopLevelTemplate, Vector3.zero, Quaternion.identity);
 
@@ -1308,7 +1279,7 @@ public class MainScript: MonoBehaviour
 
 		allShopButtons.Add (newShop);
 		//if level [] is false, then hide it
-		if (locks [s.level].activeSelf == condition)
+		if (locks [s.level].activeSelf)
 			newShop.SetActive (false); //lets hide it if the level is not unlocked!
 		
 

@@ -30,10 +30,8 @@ public class Statistics : MonoBehaviour
 	public virtual void SetIncomePerSecond()
 	{
 		float incomePerSec = 0;
-		GameObject y;
-		foreach(GameObject _y in mainScript.buttons) {
-			y = _y;
-			incomePerSec += y.GetComponent<JobScript>().income / y.GetComponent<JobScript>().completionTime;
+		foreach(GameObject job in mainScript.buttons) {
+			incomePerSec += job.GetComponent<JobScript>().income / job.GetComponent<JobScript>().completionTime;
 		}
 		incomePerSecond = incomePerSec;
 	}
@@ -43,13 +41,11 @@ public class Statistics : MonoBehaviour
 	/// </summary>
 	public virtual void SetPowerIncome()
 	{
-		float powerincom = 0;
-		GameObject y;
-		foreach(GameObject _y in mainScript.buttons) {
-			y = _y;
-			powerincom += y.GetComponent<JobScript>().powerCost / y.GetComponent<JobScript>().completionTime;
+		float powerPerSec = 0;
+		foreach(GameObject job in mainScript.buttons) {
+			powerPerSec += job.GetComponent<JobScript>().powerCost / job.GetComponent<JobScript>().completionTime;
 		}
-		powerIncome = powerincom;
+		powerIncome = powerPerSec;
 	}
 	public virtual void SetLongestTimeOff()
 	{

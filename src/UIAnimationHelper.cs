@@ -114,15 +114,12 @@ public class UIAnimationHelper : MonoBehaviour
 	
 	public virtual IEnumerator MainAreaButtonAnimation()
 	{
-		Animator[] arr;
-		int i;
 		tapButtonAnimator.SetTrigger("change");
 		// The short pause lets the tap button start its change before the other buttons follow.
 		yield return new WaitForSeconds(0.05f);
-		arr = otherButtonAnimators;
-		for (i = 0; i < arr.Length; i++)
+		foreach (Animator animator in otherButtonAnimators)
 		{
-			arr[i].SetTrigger("change");
+			animator.SetTrigger("change");
 		}
 	}
 	

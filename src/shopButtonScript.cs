@@ -63,13 +63,10 @@ public class shopButtonScript : MonoBehaviour
 	/// </summary>
 	public virtual void SellFactory() {
 		int cost = 0;
-		Shop s; 
-		foreach(Shop _s in mainScript.shopList) {
-			s = _s;
+		foreach(Shop s in mainScript.shopList) {
 			if (s.name == this.name) cost = s.cost;
 		}
-		int i;
-		for (i = 0; i < mainScript.buttons.Count; i++) { if (this.name == mainScript.buttons[i].GetComponent<JobScript>().jobName) cost = (int)(cost + mainScript.buttons[i].GetComponent<JobScript>().income); }
+		foreach (GameObject job in mainScript.buttons) { if (this.name == job.GetComponent<JobScript>().jobName) cost = (int)(cost + job.GetComponent<JobScript>().income); }
         mainScript.money = mainScript.money + cost;
         mainScript.DeleteFactory(this.name);
 		// Clearing the saved key and disabling the button keeps the factory from being bought
