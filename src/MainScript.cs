@@ -199,7 +199,7 @@ public class MainScript: MonoBehaviour
 		if (PlayerPrefs.HasKey ("ButtonNames")) {
 			// Names saved by Save are ':'-joined; AddNewJob adds one job per name, so duplicates
 			// restore duplicates.
-			string[] buttonNames = PlayerPrefs.GetString ("ButtonNames").Split (":" [0]);
+			string[] buttonNames = PlayerPrefs.GetString ("ButtonNames").Split (':');
 			foreach (string buttonName in buttonNames) {
 				AddNewJob (buttonName, false);
 			}
@@ -1054,11 +1054,11 @@ public class MainScript: MonoBehaviour
 		try {
 			TextAsset textAsset = (TextAsset)Resources.Load (fileName);
 
-			string[] lines = textAsset.text.Split (new [] { "\n" [0] });
+			string[] lines = textAsset.text.Split ('\n');
 
 			int place = 0;
 
-			if (!object.ReferenceEquals (lines, null)) {
+			if (lines != null) {
 				foreach (var strings in lines) {
 					// Any line with '/' is skipped as a comment, so data values cannot contain
 					// '/'; each line with '#' advances the section: level requirements, shops,
@@ -1070,7 +1070,7 @@ public class MainScript: MonoBehaviour
 					if (strings.Contains ("#")) {
 						place++;
 					} else {
-						string[] stringSection = strings.Split (new [] { ":" [0] });
+						string[] stringSection = strings.Split (':');
 						if (place == 0) {
 							foreach (var i in stringSection) {
 								// Each value on a requirement line is appended, so the list index
@@ -1386,7 +1386,7 @@ public class MainScript: MonoBehaviour
 			allrequirements [0] = e.requirements;
 
 			if (e.requirements.Contains (";")) {
-				allrequirements = e.requirements.Split (";" [0]);
+				allrequirements = e.requirements.Split (';');
 			}
 
 			var availableJobScripts = new List<JobScript> ();
