@@ -233,7 +233,7 @@ public class MainScript: MonoBehaviour
 
 		//let the user know how much money they earned while they were away
 		if (PlayerPrefs.HasKey ("LastOnlineDateString"))
-			GetComponent<ModalWindow> ().Choice ("You were last online on " + PlayerPrefs.GetString ("LastOnlineDateString") + " and earned: " + offlineMoney + "$ . Jobs added: "+ offlineEarningDisplay,eventImages[3],new UnityEngine.Events.UnityAction(Dummy)); //waitForSeconds is no longer needed - this function will wait for user input
+			GetComponent<ModalWindow> ().Choice ("You were last online on " + PlayerPrefs.GetString ("LastOnlineDateString") + " and earned: " + offlineMoney + "$ . Jobs added: "+ offlineEarningDisplay,eventImages[3],Dummy); //waitForSeconds is no longer needed - this function will wait for user input
 
 		stats.SetIncomePerSecond ();
 		stats.SetLongestTimeOff ();
@@ -891,7 +891,7 @@ public class MainScript: MonoBehaviour
 
 				//let the user know how much money they earned while they were away
 				if (PlayerPrefs.HasKey ("LastOnlineDateString"))
-					GetComponent<ModalWindow> ().Choice ("You were last online on " + PlayerPrefs.GetString ("LastOnlineDateString") + " and earned: " + offlineMoney + "$ .\n" + offlineEarningDisplay,eventImages[2],new UnityEngine.Events.UnityAction(Dummy)); //waitForSeconds is no longer needed - this function will wait for user input
+					GetComponent<ModalWindow> ().Choice ("You were last online on " + PlayerPrefs.GetString ("LastOnlineDateString") + " and earned: " + offlineMoney + "$ .\n" + offlineEarningDisplay,eventImages[2],Dummy); //waitForSeconds is no longer needed - this function will wait for user input
 
 				offlineMoney = 0;
 			}
@@ -1011,7 +1011,7 @@ public class MainScript: MonoBehaviour
 	///</details>
 	public virtual void AskDeleteSaves ()
 	{
-		GetComponent<ModalWindow> ().Choice ("Are you sure, you want to delete all saves? This can't be undone at a later date. (You might have to restart the game for a full reset)",eventImages[1], new UnityEngine.Events.UnityAction(DeleteSaves), new UnityEngine.Events.UnityAction(Dummy));
+		GetComponent<ModalWindow> ().Choice ("Are you sure, you want to delete all saves? This can't be undone at a later date. (You might have to restart the game for a full reset)",eventImages[1], DeleteSaves, Dummy);
 	}
 
 	/// <summary>
@@ -1165,7 +1165,7 @@ public class MainScript: MonoBehaviour
 							freeFactoryReward--;
 							}
 							shopSelf.GetComponent<shopButtonScript>().bought = true;
-							GetComponent<ModalWindow> ().Choice (n.describtion,eventImages[0],new UnityEngine.Events.UnityAction(Dummy));
+							GetComponent<ModalWindow> ().Choice (n.describtion,eventImages[0],Dummy);
 
 
 							if(buySound != null && sound)
@@ -1175,7 +1175,7 @@ public class MainScript: MonoBehaviour
 						}
 					}
 				} else {
-					GetComponent<ModalWindow> ().Choice ("You have reached the max amount of factories, which is: " + maxFactoryAtOnce + " .\nTo increase this, buy an upgrade under the Generic tab of the Shop!",eventImages[2],new UnityEngine.Events.UnityAction(Dummy));
+					GetComponent<ModalWindow> ().Choice ("You have reached the max amount of factories, which is: " + maxFactoryAtOnce + " .\nTo increase this, buy an upgrade under the Generic tab of the Shop!",eventImages[2],Dummy);
 				}
 			}
 		}
@@ -1408,7 +1408,7 @@ public class MainScript: MonoBehaviour
 
 				if (e.type == 1) {
 					//big money random thing
-					GetComponent<ModalWindow> ().Choice (e.describtion + "\nAdded " + (-1 * e.reward1) + " extra money!",eventImages[2],new UnityEngine.Events.UnityAction(Dummy));
+					GetComponent<ModalWindow> ().Choice (e.describtion + "\nAdded " + (-1 * e.reward1) + " extra money!",eventImages[2],Dummy);
 					if(debug)
 						Debug.Log("Add "+(-e.reward1) + " to money.");
 					// reward1 is passed as a spend, so a negative reward1 adds money; the message
@@ -1435,7 +1435,7 @@ public class MainScript: MonoBehaviour
 					// Assumes at least one job matched; the requirement count check above
 					// guarantees that only when the requirement list is non-empty.
 					jobs = jobs.Substring (0, jobs.Length - 2);
-					GetComponent<ModalWindow> ().Choice (e.describtion + "\nProduction time increased by "+ (e.reward2 * 100)+ "% for the following jobs: "+ jobs,eventImages[2],new UnityEngine.Events.UnityAction(Dummy));
+					GetComponent<ModalWindow> ().Choice (e.describtion + "\nProduction time increased by "+ (e.reward2 * 100)+ "% for the following jobs: "+ jobs,eventImages[2],Dummy);
 
 				} 
 					

@@ -38,7 +38,7 @@ public class shopButtonScript : MonoBehaviour
             mainScript.PressShop(gameObject);
             CheckSold();
 			Debug.Log(this.name + " sent the message");
-		} else {modalWindow.Choice("Are you sure you want to sell " + this.name + " ?\nYou won't be able to buy it again!", new UnityEngine.Events.UnityAction(SellFactory), new UnityEngine.Events.UnityAction(Dummy));}
+		} else {modalWindow.Choice("Are you sure you want to sell " + this.name + " ?\nYou won't be able to buy it again!", SellFactory, Dummy);}
 		if(mainScript.save)Save();
 	}
 	public virtual void OnApplicationQuit()
