@@ -62,9 +62,9 @@ public class Statistics : MonoBehaviour
 	}
 	public virtual string print()
 	{
-		string temp = (("Most money owned at once: " + Convert.ToString(mostMoneyAtOnce)) + "\nIncome per second: " + Convert.ToString(incomePerSecond)) + "\nLongest time offline: " + ConvertTime() + "\nFactories: " + Convert.ToString(mainScript.buttons.Count) + "\\" + Convert.ToString(mainScript.GetMaxFac());
+		string temp = "Most money owned at once: " + mostMoneyAtOnce + "\nIncome per second: " + incomePerSecond + "\nLongest time offline: " + ConvertTime() + "\nFactories: " + mainScript.buttons.Count + "\\" + mainScript.GetMaxFac();
 		// Capacity and power lines appear only once the highest level reaches 10.
-		if (mainScript.GetHighestLevel() >= 10) { temp = temp + (("\nMax Capacity: " + Convert.ToString(mainScript.GetCapacity())) + "\nPower usage per second: ") + Convert.ToString(powerIncome); }
+		if (mainScript.GetHighestLevel() >= 10) { temp = temp + "\nMax Capacity: " + mainScript.GetCapacity() + "\nPower usage per second: " + powerIncome; }
 		return temp;
 	}
 	/// <summary>
@@ -73,29 +73,29 @@ public class Statistics : MonoBehaviour
 	/// </summary>
 	public virtual string ConvertTime()
 	{
-		float newlongesTimeOffline = longesTimeOffline;
+		float timeLeft = longesTimeOffline;
 		int days = 0;
 		int hours = 0;
 		int minutes = 0;
 		string temp = null;
-		for(; newlongesTimeOffline > 86400; )
+		while (timeLeft > 86400)
 		{
 			days++;
-			newlongesTimeOffline-=86400;
+			timeLeft-=86400;
 		}
-		temp=(Convert.ToString(days)+" Days ");
-		for(; newlongesTimeOffline > 3600; )
+		temp=days+" Days ";
+		while (timeLeft > 3600)
 		{
 			hours++;
-			newlongesTimeOffline-=3600;
+			timeLeft-=3600;
 		}
-		temp=temp+(Convert.ToString(hours)+" Hours ");
-		for(; newlongesTimeOffline > 60; )
+		temp=temp+hours+" Hours ";
+		while (timeLeft > 60)
 		{
 			minutes++;
-			newlongesTimeOffline-=60;
+			timeLeft-=60;
 		}
-		temp=temp+(Convert.ToString(minutes)+" Minutes "+Convert.ToString(newlongesTimeOffline)+" Seconds");
+		temp=temp+minutes+" Minutes "+timeLeft+" Seconds";
 		return temp;
 	}
 }
