@@ -1059,28 +1059,28 @@ public class MainScript: MonoBehaviour
 			int place = 0;
 
 			if (lines != null) {
-				foreach (var strings in lines) {
+				foreach (var line in lines) {
 					// Any line with '/' is skipped as a comment, so data values cannot contain
 					// '/'; each line with '#' advances the section: level requirements, shops,
 					// events, market items.
-					if (strings.Contains ("/") || strings.Equals (string.Empty)) {
+					if (line.Contains ("/") || line.Equals (string.Empty)) {
 						continue;
 					}
 
-					if (strings.Contains ("#")) {
+					if (line.Contains ("#")) {
 						place++;
 					} else {
-						string[] stringSection = strings.Split (':');
+						string[] stringSection = line.Split (':');
 						if (place == 0) {
-							foreach (var i in stringSection) {
+							foreach (var requirement in stringSection) {
 								// Each value on a requirement line is appended, so the list index
 								// is the level number.
-								levelReqs.Add (Convert.ToInt64 (i));
+								levelReqs.Add (Convert.ToInt64 (requirement));
 							}
 						} else if (place == 1) {
 							Shop s = new Shop ();
 							if (debug)
-								Debug.Log ("Shop added with entry length: " + stringSection.Length + " from line: " + strings);
+								Debug.Log ("Shop added with entry length: " + stringSection.Length + " from line: " + line);
 							if (stringSection.Length > 0)
 								s.name = stringSection [0];
 
@@ -1122,8 +1122,8 @@ public class MainScript: MonoBehaviour
 					}
 				}
 			}
-		} catch (System.Exception e3) {
-			Debug.Log (e3.Message);
+		} catch (System.Exception e) {
+			Debug.Log (e.Message);
 		}
 	}
 

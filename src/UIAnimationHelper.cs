@@ -30,13 +30,13 @@ public class UIAnimationHelper : MonoBehaviour
 	public virtual void ShopButtonsChange(int scrollViewNumber)
 	{
 		shopButtonAnimators = ShuffleAnimatorArray(shopButtonAnimators);
-		StartCoroutine(Trigger1(scrollViewNumber));
+		StartCoroutine(FlipShopButtons(scrollViewNumber));
 	}
 	
 	public virtual void SettingButtonsChange(int contentNumber)
 	{
 		settingButtonAnimators = ShuffleAnimatorArray(settingButtonAnimators);
-		StartCoroutine(Trigger2(contentNumber));
+		StartCoroutine(FlipSettingButtons(contentNumber));
 	}
 	
 	/// <summary>
@@ -60,7 +60,7 @@ public class UIAnimationHelper : MonoBehaviour
 	/// interactable; any other value flips each button's interactable state one by one with a
 	/// random pause up to maxRandomTime.
 	/// </summary>
-	public virtual IEnumerator Trigger1(int scrollViewNumber)
+	public virtual IEnumerator FlipShopButtons(int scrollViewNumber)
 	{
         
         for (int i = 0; i < shopButtonAnimators.Length; i++)
@@ -85,10 +85,10 @@ public class UIAnimationHelper : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Same as Trigger1 for the settings buttons and their content panels, with -2 meaning open
+	/// Same as FlipShopButtons for the settings buttons and their content panels, with -2 meaning open
 	/// all.
 	/// </summary>
-	public virtual IEnumerator Trigger2(int contentNumber)
+	public virtual IEnumerator FlipSettingButtons(int contentNumber)
 	{
 		
         
