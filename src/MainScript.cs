@@ -13,7 +13,7 @@ using System;
 public class MainScript: MonoBehaviour
 {
 
-	[HeaderAttribute("General")]
+	[Header("General")]
 	[HideInInspector]
 	public float passedTime; //Preferences
 
@@ -46,14 +46,14 @@ public class MainScript: MonoBehaviour
 
 	public Slider volumeSlider;
 
-	[HeaderAttribute("Tutorial")]
+	[Header("Tutorial")]
 	public GameObject[] tutorialPanels;
 	private bool[] tutorialSaves;
 
-	[HeaderAttribute("Money and stuff")]
+	[Header("Money and stuff")]
 	public long money; //how much money you have
 
-	[TooltipAttribute("0 - money; 1 - spentMoney; 2 - tapIncreaseCost; 3 - maxFacIncreaseCost")]
+	[Tooltip("0 - money; 1 - spentMoney; 2 - tapIncreaseCost; 3 - maxFacIncreaseCost")]
 	private long[] extraMoneyHolder = new long[4]; //how may extra times you've reached billions/trillions in order to compensate you compute the values in k format
 
 	public long spentMoney; //how much money you have spent
@@ -74,7 +74,7 @@ public class MainScript: MonoBehaviour
 	
 
 	//power variables, used for 2nd type of economy
-	[HeaderAttribute("Power")]
+	[Header("Power")]
 	public long power; //how much power you currently have
 	private long capacity = 100L; // how much maximum power you can have
 	
@@ -90,14 +90,14 @@ public class MainScript: MonoBehaviour
 	public Image batteryFill; 
 
 	//money tap variables
-	[HeaderAttribute("Tap")]
+	[Header("Tap")]
 	public float tapIncome = 1F; //How much money can i make out of tap?
 	private float tapIncomeIncrease = 2F; //Tap effiency upgrade percentage
 	private long tapIncreaseCost = 1000; //how much it costs to increase the effectiveness
 
 	public GameObject tapParticle; //Button pops money out of it
 
-	[TooltipAttribute("0 = moneyTap, 1 = powerTap, 2 = capacity increase, 3 = market button")]
+	[Tooltip("0 = moneyTap, 1 = powerTap, 2 = capacity increase, 3 = market button")]
 	public Text[] tapTexts; //The texts for tap, power and capacity respectively
 
 	public AudioClip tapSound;
@@ -106,7 +106,7 @@ public class MainScript: MonoBehaviour
 	public GameObject moneyTapButton; 
 
 	
-	[HeaderAttribute("Max Factories")]
+	[Header("Max Factories")]
 	private int maxFactoryAtOnce = 10; // how many machines can you buy
 	private long maxFacIncreaseCost = 10000; //how much it costs to increase max factories 
 	public Button maxFacButton;
@@ -116,14 +116,14 @@ public class MainScript: MonoBehaviour
 
 
 	//Factory GUI
-	[HeaderAttribute("Factory GUI")]
+	[Header("Factory GUI")]
 	public GameObject buttonTemplate;
 	public RectTransform scrollView;
 	[HideInInspector]
 	public List<GameObject> buttons = new List<GameObject>();
 
 	//Shops GUI
-	[HeaderAttribute("Shop GUI")]
+	[Header("Shop GUI")]
 	public GameObject shopLevelTemplate;
 	public GameObject shopButtonTemplate;
 
@@ -145,12 +145,12 @@ public class MainScript: MonoBehaviour
 	//Events
 	private List<MyEvent> eventList = new List<MyEvent> ();
 
-	[HeaderAttribute("Event parameters")]
+	[Header("Event parameters")]
 	public float eventProbability;
 	public float eventTimer;
 	private float lastEvent;
 
-	[TooltipAttribute("Event images like this: 0 - buying factory, 1 - question, 2 - event, 3 - last online")]
+	[Tooltip("Event images like this: 0 - buying factory, 1 - question, 2 - event, 3 - last online")]
 	public Sprite[] eventImages;
 
 	/// <summary>
