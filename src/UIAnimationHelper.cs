@@ -48,9 +48,9 @@ public class UIAnimationHelper : MonoBehaviour
         for (int i = 0; i < array.Length; i++)
         {
             int rnd = UnityEngine.Random.Range(0, array.Length);
-            Animator tempGO = array[i];
+            Animator swap = array[i];
             array[i] = array[rnd];
-            array[rnd] = tempGO;
+            array[rnd] = swap;
 		}
 		return array;
 	}
